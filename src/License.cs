@@ -86,14 +86,12 @@ namespace JALNENOR.Helper.Common
 
         public static string GetLicense(string text1, string text2)
         {
-            string str = Encrypt(text1, text2);
-            return str;
+            return Encrypt(text1, text2);
         }
 
         public static string GetCode(string text1, string text2)
         {
-            string str = Decrypt(text1, text2);
-            return str;
+            return Decrypt(text1, text2);
         }
 
         // Fields
